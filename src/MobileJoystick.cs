@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MobileJoystick : MonoBehaviour
+{
+    public float movementSpeed = 5f;
+    public RectTransform joystickHandle;
+    private Vector2 inputDirection;
+
+    void Update()
+    {
+        inputDirection = new Vector2(joystickHandle.anchoredPosition.x, joystickHandle.anchoredPosition.y).normalized;
+
+        if (inputDirection.magnitude > 0.1f)
+        {
+            Vector3 movement = new Vector3(inputDirection.x, 0, inputDirection.y);
+            transform.Translate(movement * movementSpeed * Time.deltaTime);
+        }
+    }
+}
