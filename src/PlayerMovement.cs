@@ -153,7 +153,7 @@ public class PlayerMovement : MonoBehaviour
 
     void PlayAudio(AudioClip clip)
     {
-        if (audioSource != null && audioSource.clip != clip)
+        if (audioSource != null && (audioSource.clip != clip || !audioSource.isPlaying))
         {
             audioSource.clip = clip;
             audioSource.Play();
