@@ -29,6 +29,7 @@ namespace UnityEngine
         public void SetActive(bool value) => active = value;
         public bool CompareTag(string tag) => this.tag == tag;
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component, new()
         {
