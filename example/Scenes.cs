@@ -144,6 +144,7 @@ public static class Scenes
 
         GameObject door = Make("Door", null, 0, 1, -10);
         GameObject escaped = Panel("Escaped", door);
+        Canvas escapedCanvas = escaped.AddComponent<Canvas>();
         if (mobile)
         {
             player.AddComponent<MobileJoystick>().joystickHandle = Make("Joystick Handle", hud).AddComponent<RectTransform>();
@@ -153,7 +154,7 @@ public static class Scenes
             flashlightButton.flashlightButton = flashlightButton.gameObject.AddComponent<Button>();
             MobileDoorInteraction doorInteraction = door.AddComponent<MobileDoorInteraction>();
             doorInteraction.player = player.transform;
-            doorInteraction.escapedCanvas = escaped.AddComponent<Canvas>();
+            doorInteraction.escapedCanvas = escapedCanvas;
             doorInteraction.interactionText = Label("Door Text", door, "Open the door");
             doorInteraction.interactionButton = Make("Open Door", door).AddComponent<Button>();
             Button("Back To Menu", escaped, doorInteraction.ReturnToMainMenu);
@@ -170,7 +171,6 @@ public static class Scenes
             doorInteraction.player = player.transform;
             doorInteraction.escapeMessageUI = Label("Escape Message", door, "Press E to escape").gameObject;
             doorInteraction.escapedCanvasUI = escaped;
-            escaped.AddComponent<Canvas>();
             Button("Back To Menu", escaped, doorInteraction.ReturnToMainMenu);
         }
     }
