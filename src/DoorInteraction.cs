@@ -41,6 +41,7 @@ public class DoorInteraction : MonoBehaviour
         escapeMessageUI.SetActive(false);
         escapedCanvasUI.SetActive(true);
         Time.timeScale = 0f;
+        enabled = false;
         Cursor.lockState = CursorLockMode.None;
         Cursor.visible = true;
     }

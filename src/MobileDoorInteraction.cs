@@ -46,6 +46,7 @@ public class MobileDoorInteraction : MonoBehaviour
             escapedCanvas.gameObject.SetActive(true);
             interactionText.gameObject.SetActive(false);
             interactionButton.gameObject.SetActive(false);
+            enabled = false;
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
         }

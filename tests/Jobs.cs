@@ -194,8 +194,10 @@ public class Jobs
         Click("Retry");
         Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
         Assert.Equal(0f, Find("Player").transform.position.x);
+        Play(0.02f);
         Click("Main Menu");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.True(Cursor.visible && Cursor.lockState == CursorLockMode.None);
     }
 
     [Fact]
