@@ -9,7 +9,7 @@ public class MobileJoystick : MonoBehaviour
 
     void Update()
     {
-        inputDirection = new Vector2(joystickHandle.anchoredPosition.x, joystickHandle.anchoredPosition.y).normalized;
+        inputDirection = joystickHandle.anchoredPosition.normalized;
 
         if (inputDirection.magnitude > 0.1f)
         {
